@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FreezerMonoBehaviour {
+	public MonoBehaviour behaviour;
+	public bool enabled;
+}
