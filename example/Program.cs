@@ -1,5 +1,5 @@
-// Does the engine's part for the example scene: puts the scene together in code, calls Start once,
-// then reads a line a frame from standard input and calls Update on every enabled MonoBehaviour.
+// Does the engine's part for the example scene: builds it in code, calls Start once, then calls
+// Update on every enabled MonoBehaviour for each line read from standard input.
 using System.Reflection;
 using UnityEngine;
 

@@ -14,8 +14,8 @@ public static class Freezer
 	static bool frozen;
 	public static bool Frozen {
 		get { return frozen; }
-		// Setting true while already frozen changes nothing; setting false always reapplies the
-		// saved state.
+		// Setting true while already frozen changes nothing; setting false gives the saved state
+		// back once.
 		set { if(value) Freeze(); else UnFreeze(); }
 	}
 	
@@ -128,10 +128,11 @@ public static class Freezer
 					}
 				}
 			}
+			rigidbodies = null;
 		}
 		if(particleEmitters != null) {
 			for (int i = 0; i < particleEmitters.Length; i++) {
-				if(!ignoreObjects.Contains(particleEmitters[i].gameObject)) {
+				if(particleEmitters[i] && !ignoreObjects.Contains(particleEmitters[i].gameObject)) {
 					Particle[] particles = particleEmitters[i].particles;
 					for (int j = 0; j < particles.Length; j++) {
 						particles[j].angularVelocity = freezerParticleEmitters[i].particleAngularVelocity[j];
@@ -144,6 +145,7 @@ public static class Freezer
 					particleEmitters[i].enabled = true;
 				}
 			}
+			particleEmitters = null;
 		}
 		foreach(FreezerMonoBehaviour freezerBehaviour in freezerBehaviours) {
 			// Entries whose behaviour or object was destroyed in the meantime are skipped.
@@ -151,5 +153,6 @@ public static class Freezer
 				freezerBehaviour.behaviour.enabled = freezerBehaviour.enabled;
 			}
 		}
+		freezerBehaviours.Clear();
 	}
 }

@@ -12,10 +12,14 @@ namespace UnityEngine {
 		}
 		
 		public static implicit operator bool(Object exists) {
-			return exists != null;
+			return exists != null && objects.Contains(exists);
 		}
 		
-		// Every live object of the type, in an array whose element type is the type asked for.
+		public static void Destroy(Object obj) {
+			objects.Remove(obj);
+		}
+		
+		// Every live object of the type, in an array of that type.
 		public static Object[] FindObjectsOfType(Type type) {
 			List<Object> found = objects.FindAll(type.IsInstanceOfType);
 			Array result = Array.CreateInstance(type, found.Count);
@@ -44,7 +48,9 @@ namespace UnityEngine {
 	}
 	
 	public class Component : Object {
-		public GameObject gameObject;
+		GameObject owner;
+		// Throws once destroyed, as in the engine.
+		public GameObject gameObject { get { return this ? owner : throw new InvalidOperationException(); } set { owner = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 	}
 	

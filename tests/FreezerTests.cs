@@ -9,8 +9,7 @@ public class Held : MonoBehaviour {
 public class Spare : MonoBehaviour {
 }
 
-// Freezer's state is static and scene objects live on, so each test starts unfrozen and asserts
-// only on its own objects.
+// Freezer's state is static, so each test starts unfrozen and checks only its own objects.
 public class FreezerTests {
 	public FreezerTests() {
 		Freezer.Frozen = false;
@@ -49,6 +48,7 @@ public class FreezerTests {
 		Rigidbody body = moving.AddComponent<Rigidbody>();
 		body.velocity = new Vector3(1, 2, 3);
 		body.angularVelocity = new Vector3(4, 5, 6);
+		ParticleEmitter gone = moving.AddComponent<ParticleEmitter>();
 		ParticleEmitter emitter = moving.AddComponent<ParticleEmitter>();
 		emitter.particles = new Particle[] { new Particle { velocity = new Vector3(7, 8, 9), angularVelocity = 10 } };
 		Held held = moving.AddComponent<Held>();
@@ -58,6 +58,7 @@ public class FreezerTests {
 		Freezer.Frozen = true;
 		body.velocity = body.angularVelocity = new Vector3();
 		emitter.particles = new Particle[1];
+		UnityEngine.Object.Destroy(gone);
 		Freezer.Frozen = false;
 		Assert.Equal(new Vector3(1, 2, 3), body.velocity);
 		Assert.Equal(new Vector3(4, 5, 6), body.angularVelocity);
@@ -66,6 +67,12 @@ public class FreezerTests {
 		Assert.True(emitter.emit && emitter.enabled);
 		Assert.True(held.enabled);
 		Assert.False(wasOff.enabled);
+		// The saved state is given back once only.
+		body.velocity = new Vector3();
+		held.enabled = false;
+		Freezer.Frozen = false;
+		Assert.Equal(new Vector3(), body.velocity);
+		Assert.False(held.enabled);
 	}
 	
 	[Fact]
